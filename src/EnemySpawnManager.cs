@@ -170,6 +170,7 @@ public class EnemySpawnManager : MonoBehaviour
 		if (enemyHealthSet.Contains(eh))
 		{
 			enemyHealthSet.Remove(eh);
+			if (isKill) EnemyKillAction?.Invoke();
 		}
 	}
 
