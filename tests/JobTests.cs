@@ -38,7 +38,8 @@ public class JobTests
 		Vector3 spawnedAt = Enemies[0].transform.position;
 		Run(1.6f);
 		Assert.Equal((5, 1.8f, 1), (ActiveEnemyCount(), Enemies[0].moveSpeed, Enemies[0].enemyHealth.hp));
-		Assert.Equal(Vector3.MoveTowards(spawnedAt, Vector3.zero, 1.8f * 1.6f).ToString(), Enemies[0].transform.position.ToString());
+		Vector3 error = Vector3.MoveTowards(spawnedAt, Vector3.zero, 1.8f * 1.6f) - Enemies[0].transform.position;
+		Assert.Equal(0, Math.Abs(error.x) + Math.Abs(error.y), 3);
 
 		spawner.SpawnStop();
 		GameManager.Instance.isGameStart = false;
