@@ -63,7 +63,7 @@ public static class Program
 		while (!first.gameObject.activeSelf) Time.RunFrame(Step);
 		Write($"SpawnStart: first at {first.transform.position}");
 		Run(3f);
-		WriteLine($", {ActiveEnemyCount()} by {Time.time:0.##} s, speed {first.moveSpeed}, HP {first.enemyHealth.hp}");
+		WriteLine($", {ActiveEnemyCount()} enemies by {Time.time:0.##} s, speed {first.moveSpeed}, HP {first.enemyHealth.hp}");
 
 		GameObject boss = null;
 		spawner.SpawnEnemyBoss(ref boss);
