@@ -73,7 +73,6 @@ public class EnemySpawnManager : MonoBehaviour
 	{
 		if (!GameManager.Instance.isGameStart) yield break;
 
-		int WaveNum = GameManager.Instance.WaveNum;
 		int limitSpawnCount = 150;
 		float moveSpeed = 2f;
 		float spawnIntervalTime = 0.15f;
@@ -127,7 +126,6 @@ public class EnemySpawnManager : MonoBehaviour
 		}
 
 		WaitForSeconds wait = new WaitForSeconds(spawnIntervalTime);
-		int prevWaveNum = WaveNum;
 
 		while (true)
 		{
@@ -148,7 +146,6 @@ public class EnemySpawnManager : MonoBehaviour
 				enemyHealth.SetHp(1);
 				AddSpawnEnemy(enemyHealth);
 			}
-			prevWaveNum = GameManager.Instance.WaveNum;
 			// Spawning pauses while more than limitSpawnCount enemies are tracked, and resumes
 			// once kills bring the count back down.
 			yield return new WaitUntil(() => enemyHealthSet.Count <= limitSpawnCount);
